@@ -126,9 +126,8 @@ namespace ScrybeOverText
                     string[] content = Plugin.getIterators[i].ToString().Split(' ');
                     string iterator = content[0];
                     string defaultVolumeString = content[2].Replace("f,", "");
-                    // Parsing uses the current culture, so the decimal separator follows system
-                    // settings.
-                    float defaultVolume = float.Parse(defaultVolumeString);
+                    // The file's numbers are written as in code, whatever the system's culture.
+                    float defaultVolume = float.Parse(defaultVolumeString, System.Globalization.CultureInfo.InvariantCulture);
                     string defaultScrybe = content[3];
 
                     // Keys are "ScrybeBroadcast" plus the sender name, so two lines with the same

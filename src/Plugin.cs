@@ -149,7 +149,7 @@ namespace ScrybeOverText
                 {
                     Cmessage = null;
                 }
-                if (message != Cmessage)
+                else if (message != Cmessage)
                 {
                     Cmessage = message;
                     return true;
@@ -207,13 +207,13 @@ namespace ScrybeOverText
         }
 
         /// <summary>
-        /// Picks a clip uniformly at random. Random.value lies in [0,1], so for 3 clips the result
-        /// is usually 0 to 2. A value of exactly 1 gives index 3, past the end of the list.
+        /// Picks a clip uniformly at random. Random.value lies in [0,1], so a value of exactly 1 is
+        /// kept to the last clip.
         /// </summary>
         private SoundID Scrybe_Random(int scrybeIndex)
         {
             var scrybes = Sounds.Scrybes.ElementAt(scrybeIndex);
-            return scrybes.ElementAt((int)Mathf.Max(UnityEngine.Random.value * scrybes.Count));
+            return scrybes.ElementAt(Math.Min((int)Mathf.Max(UnityEngine.Random.value * scrybes.Count), scrybes.Count - 1));
         }
 
         /// <summary>
