@@ -121,8 +121,8 @@ namespace ScrybeOverText
                 {
                     // A line is split on single spaces. Field 0 is the sender name, field 2 the
                     // volume with a trailing "f," removed, and field 3 the voice. A line such as
-                    // "NSH x 0.8f, Grimora" gives sender "NSH", volume 0.8 and voice "Grimora". A
-                    // line with fewer than four fields throws here.
+                    // "NSH x 0.8f, Grimora" gives sender "NSH", volume 0.8 and voice "Grimora". Lines
+                    // with fewer than four fields were dropped when the file was read.
                     string[] content = Plugin.getIterators[i].ToString().Split(' ');
                     string iterator = content[0];
                     string defaultVolumeString = content[2].Replace("f,", "");

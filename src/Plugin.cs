@@ -48,7 +48,8 @@ namespace ScrybeOverText
                     if (mod.id == MOD_ID)
                     {
                         string messageFile = mod.path + Path.DirectorySeparatorChar.ToString() + "iteratorscrybes.txt";
-                        getIterators = File.ReadAllLines(messageFile);
+                        // Lines with fewer than four fields are dropped, so every line left can be bound.
+                        getIterators = File.ReadAllLines(messageFile).Where(line => line.Split(' ').Length > 3).ToArray();
                     }
                 }
             }
