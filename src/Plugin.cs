@@ -11,7 +11,7 @@ namespace ScrybeOverText
     /// The GUID matches MOD_ID, which is also used to find this mod's folder and to register the
     /// options interface.
     /// </summary>
-    [BepInPlugin("scrybeovertext", "ScrybeOverText", "1.2.0")]
+    [BepInPlugin(MOD_ID, MOD_NAME, MOD_VERSION)]
 
     public class Plugin : BaseUnityPlugin
     {
