@@ -123,7 +123,7 @@ namespace ScrybeOverText
                     // volume with a trailing "f," removed, and field 3 the voice. A line such as
                     // "NSH x 0.8f, Grimora" gives sender "NSH", volume 0.8 and voice "Grimora". Lines
                     // with fewer than four fields were dropped when the file was read.
-                    string[] content = Plugin.getIterators[i].ToString().Split(' ');
+                    string[] content = Plugin.getIterators[i].Split(' ');
                     string iterator = content[0];
                     string defaultVolumeString = content[2].Replace("f,", "");
                     // The file's numbers are written as in code, whatever the system's culture.
@@ -212,7 +212,7 @@ namespace ScrybeOverText
             {
                 // Rows are spread evenly over 500 to 0. For 4 senders, y = 500, 375, 250, 125. The
                 // row spacing shrinks as the sender count grows.
-                float y = 500f - ((float)i / (float)iteratorsCount * 500f);
+                float y = 500f - ((float)i / iteratorsCount * 500f);
                 AddFloatSlider(VolumeCasts[i], 90f, y - 5f, 100, 1, false, false, tab);
                 AddLabel(30f, y, "Volume:", tab);
                 AddComboBox(ScrybeCasts[i], 255f, y, 100f, new List<ListItem>
@@ -241,7 +241,7 @@ namespace ScrybeOverText
             };
             // Uses the first tag as the label text. Every bool passed here must be bound with a
             // ConfigurableInfo that has at least one tag, or this index fails.
-            OpLabel OpEnableLabel = new OpLabel(x + 40f, y + 2f, (optionText.info.Tags[0] as string), false)
+            OpLabel OpEnableLabel = new OpLabel(x + 40f, y + 2f, optionText.info.Tags[0] as string, false)
             {
                 description = optionText.info.description
             };

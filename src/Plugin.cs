@@ -47,7 +47,7 @@ namespace ScrybeOverText
                 {
                     if (mod.id == MOD_ID)
                     {
-                        string messageFile = mod.path + Path.DirectorySeparatorChar.ToString() + "iteratorscrybes.txt";
+                        string messageFile = mod.path + Path.DirectorySeparatorChar + "iteratorscrybes.txt";
                         // Lines with fewer than four fields are dropped, so every line left can be bound.
                         getIterators = File.ReadAllLines(messageFile).Where(line => line.Split(' ').Length > 3).ToArray();
                     }
@@ -114,7 +114,7 @@ namespace ScrybeOverText
         {
             for (int i = 0; i < getIterators.Length; i++)
             {
-                string iterator = getIterators[i].ToString().Split(' ')[0];
+                string iterator = getIterators[i].Split(' ')[0];
                 string iteratorSender = theHudLine.chatLog.CurrentMessage.text.Split(' ')[0].Replace(":", "");
                 if (iterator == iteratorSender)
                 {
@@ -214,7 +214,7 @@ namespace ScrybeOverText
         private SoundID Scrybe_Random(int scrybeIndex)
         {
             var scrybes = Sounds.Scrybes.ElementAt(scrybeIndex);
-            return scrybes.ElementAt(Math.Min((int)Mathf.Max(UnityEngine.Random.value * scrybes.Count), scrybes.Count - 1));
+            return scrybes.ElementAt(Math.Min((int)(UnityEngine.Random.value * scrybes.Count), scrybes.Count - 1));
         }
 
         /// <summary>

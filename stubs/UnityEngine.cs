@@ -27,12 +27,4 @@ namespace UnityEngine
 
         public static float value => (float)source.NextDouble();
     }
-
-    public static class Mathf
-    {
-        public static float Max(params float[] values)
-        {
-            return System.Linq.Enumerable.Max(values);
-        }
-    }
 }
