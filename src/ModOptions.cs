@@ -114,7 +114,6 @@ namespace ScrybeOverText
         /// </summary>
         public void BindOptions()
         {
-            // getIterators
             for (int i = 0; i < Plugin.getIterators.Length; i++)
             {
                 if (ScrybeCasts.Count <= i)

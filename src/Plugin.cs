@@ -203,7 +203,6 @@ namespace ScrybeOverText
 
         private void PlayScrybeSound(Player self, float volume, float pitch, int scrybeIndex)
         {
-            float ran = UnityEngine.Random.value;
             self.room.PlaySound(Scrybe_Random(scrybeIndex), self.firstChunk.pos, 0.5f * volume, pitch);
         }
 
