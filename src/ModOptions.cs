@@ -131,22 +131,22 @@ namespace ScrybeOverText
 
                     // Keys are "ScrybeBroadcast" plus the sender name, so two lines with the same
                     // sender bind the same key.
-                    Configurable<string> ScrybeCast = config.Bind(
+                    Configurable<string> scrybeCast = config.Bind(
                         "ScrybeBroadcast" + iterator,
                         defaultScrybe);
-                    ScrybeCasts.Add(ScrybeCast);
+                    ScrybeCasts.Add(scrybeCast);
 
-                    Configurable<float> VolumeCast = config.Bind(
+                    Configurable<float> volumeCast = config.Bind(
                         "VolumeBroadcast" + iterator,
                         defaultVolume,
                         new ConfigAcceptableRange<float>(0, 2));
-                    VolumeCasts.Add(VolumeCast);
+                    VolumeCasts.Add(volumeCast);
 
-                    Configurable<bool> EnableCast = config.Bind(
+                    Configurable<bool> enableCast = config.Bind(
                         "EnableBroadcast" + iterator,
                         true,
                         new ConfigurableInfo("Will enable ScrybeOver" + iterator + " when checked!", null, "", "Enable ScrybeOver" + iterator));
-                    EnableCasts.Add(EnableCast);
+                    EnableCasts.Add(enableCast);
                 }
             }
         }
