@@ -232,17 +232,17 @@ namespace ScrybeOverText
             Tabs[tab].AddItems(OpLabel);
         }
 
-        private void AddCheckbox(Configurable<bool> optionText, float x, float y, int tab)
+        private void AddCheckbox(Configurable<bool> option, float x, float y, int tab)
         {
-            OpCheckBox OpCheckBox = new OpCheckBox(optionText, new Vector2(x, y))
+            OpCheckBox OpCheckBox = new OpCheckBox(option, new Vector2(x, y))
             {
-                description = optionText.info.description
+                description = option.info.description
             };
             // Uses the first tag as the label text. Every bool passed here must be bound with a
             // ConfigurableInfo that has at least one tag, or this index fails.
-            OpLabel OpEnableLabel = new OpLabel(x + 40f, y + 2f, optionText.info.Tags[0] as string, false)
+            OpLabel OpEnableLabel = new OpLabel(x + 40f, y + 2f, option.info.Tags[0] as string, false)
             {
-                description = optionText.info.description
+                description = option.info.description
             };
             Tabs[tab].AddItems(new UIelement[]
             {
@@ -251,9 +251,9 @@ namespace ScrybeOverText
             });
         }
 
-        private void AddSlider(Configurable<int> optionText, float _x, float _y, int x, int max, bool hideLabel, int tab)
+        private void AddSlider(Configurable<int> option, float x, float y, int length, int max, bool hideLabel, int tab)
         {
-            OpSlider OpSlider = new OpSlider(optionText, new Vector2(_x, _y), x, false)
+            OpSlider OpSlider = new OpSlider(option, new Vector2(x, y), length, false)
             {
                 max = max,
                 hideLabel = hideLabel,
@@ -261,18 +261,18 @@ namespace ScrybeOverText
             Tabs[tab].AddItems(OpSlider);
         }
 
-        private void AddFloatSlider(Configurable<float> optionText, float _x, float _y, int x, byte deciPlace, bool vertical, bool hideLabel, int tab)
+        private void AddFloatSlider(Configurable<float> option, float x, float y, int length, byte deciPlace, bool vertical, bool hideLabel, int tab)
         {
-            OpFloatSlider OpFloatSlider = new OpFloatSlider(optionText, new Vector2(_x, _y), x, deciPlace: deciPlace, vertical: vertical)
+            OpFloatSlider OpFloatSlider = new OpFloatSlider(option, new Vector2(x, y), length, deciPlace: deciPlace, vertical: vertical)
             {
                 hideLabel = hideLabel
             };
             Tabs[tab].AddItems(OpFloatSlider);
         }
 
-        private void AddComboBox(Configurable<string> optionText, float _x, float _y, float x, List<ListItem> listItems, int tab)
+        private void AddComboBox(Configurable<string> option, float x, float y, float width, List<ListItem> listItems, int tab)
         {
-            OpComboBox OpComboBox = new OpComboBox(optionText, new Vector2(_x, _y), x, listItems);
+            OpComboBox OpComboBox = new OpComboBox(option, new Vector2(x, y), width, listItems);
             Tabs[tab].AddItems(OpComboBox);
         }
 
